@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class ArrayExtensions
+{
+    public static T GetRandom<T>(this T[] array)
+    {
+        return array[Random.Range(0, array.Length)];
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class Color32Extensions
+{
+    public static bool Equals(this Color32 a, Color32 b)
+    {
+        return a.r == b.r && a.g == b.g && a.b == b.b;
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public static class QuaternionExtensions
+{
+    /// <summary>
+    /// Нормализует кватернион
+    /// </summary>
+    public static Quaternion Normalize(this Quaternion q)
+    {
+        Quaternion result;
+        float num = 0.0f;
+        num += q.x * q.x;
+        num += q.y * q.y;
+        num += q.z * q.z;
+        num += q.w * q.w;
+        float d = 1.0f / Mathf.Sqrt(num);
+        result.x = q.x * d;
+        result.y = q.y * d;
+        result.z = q.z * d;
+        result.w = q.w * d;
+        return result;
+    }
+}
