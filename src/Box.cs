@@ -1,19 +1,19 @@
 using System;
 using UnityEngine;
 
-public class Box : Reward
+public class Box : GameReward.Reward
 {
     #region Serialized fields
 
     [Header("References")]
     [SerializeField] private ParticleSystem shotParticles;
     [SerializeField] private Animator animator;
-    [SerializeField] private PaintableMask paintable;
+    [SerializeField] protected PaintableMask paintable;
     [SerializeField] private ParticleSystem[] confetti;
 
     [Header("Settings")]
-    [SerializeField] private int evenIndex = 1;
-    [SerializeField] private int oddIndex;
+    [SerializeField] protected int evenIndex = 1;
+    [SerializeField] protected int oddIndex;
     [SerializeField] private float rotationTime;
 
     [Header("Audio")]
@@ -98,7 +98,7 @@ public class Box : Reward
         animator.SetBool(isOpening, false);
     }
 
-    private void OnColorThemeChanged(ColorTheme theme)
+    protected virtual void OnColorThemeChanged(ColorTheme theme)
     {
         paintable.Paint(theme.evenColor, evenIndex);
         paintable.Paint(theme.oddColor, oddIndex);

@@ -53,10 +53,13 @@ public class Game : Singleton<Game>
         Level.Instance.EventOnLevelCompleted += OnLevelCompleted;
         BulletsManager.Instance.EventOnBulletHitWall += OnBulletHitWall;
         BulletsManager.Instance.EventOnBulletHitTower += OnBulletHitTower;
+        LeaderboardController.Instance.EventOnHighestLevelInitialized += OnCloudHighestLevelInitialized;
     }
 
     private void Start()
     {
+        // Подписка в Start: игрок и его спутники сбрасываются раньше, чем строится новый уровень
+        InputManager.Instance.EventOnContinueGame += OnContinueGame;
         LevelGenerator.Instance.StartGame(CurrentLevel);
         CurrentScore = Score;
     }

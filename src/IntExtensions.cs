@@ -1,6 +1,7 @@
 public static class IntExtensions
 {
     public static string[] cachedInts;
+    public static string[] cachedTimerStrings;
 
     static IntExtensions()
     {
@@ -9,6 +10,25 @@ public static class IntExtensions
         {
             cachedInts[i] = i.ToString();
         }
+
+        cachedTimerStrings = new string[60];
+        for (int i = 0; i < cachedTimerStrings.Length; i++)
+        {
+            cachedTimerStrings[i] = i.ToString("00");
+        }
+    }
+
+    /// <summary>
+    /// Two digits for a timer: "00".."59"
+    /// </summary>
+    public static string CachedTimerString(this int i)
+    {
+        if (i < cachedTimerStrings.Length && i > -1)
+        {
+            return cachedTimerStrings[i];
+        }
+
+        return i.ToString("00");
     }
 
     public static string CachedString(this int i)

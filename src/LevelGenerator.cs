@@ -81,7 +81,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
             island.transform.position = bridge.transform.position + bridge.transform.forward * distance;
             island.transform.rotation = bridge.transform.rotation;
 
-            Reward reward = null;
+            GameReward.Reward reward = null;
             if (i == levelLength - 1)
             {
                 Box box = RewardManager.Instance.Box;

@@ -12,6 +12,12 @@ public class PaintableMask : MonoBehaviour
     private Color32[] colors;
     private bool isInitialized;
 
+    public virtual Mesh Mesh
+    {
+        get { return meshRenderer.sharedMesh; }
+        set { meshRenderer.sharedMesh = value; }
+    }
+
     public void Paint(Color32 color, int mask)
     {
         if (!isInitialized)
@@ -32,8 +38,8 @@ public class PaintableMask : MonoBehaviour
             indexes[i] = new List<int>();
         }
 
-        mesh = Instantiate(meshRenderer.sharedMesh);
-        meshRenderer.sharedMesh = mesh;
+        mesh = Instantiate(Mesh);
+        Mesh = mesh;
         colors = mesh.colors32;
 
         for (int i = 0; i < colors.Length; i++)

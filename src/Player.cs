@@ -5,6 +5,11 @@ public class Player : Singleton<Player>
 {
     private Carrier motor;
 
+    [SerializeField]
+    private PlayerShooting playerShooting;
+
+    public PlayerShooting PlayerShooting { get { return playerShooting; } }
+
     public event Action EventOnPlayerReseted;
 
     private Pose startPose;

@@ -43,6 +43,11 @@ public class PlayerShooting : MonoBehaviour
 
     public event Action EventOnGotSupershot;
     public event Action EventOnSupershot;
+    /// <summary>
+    /// Supershot is ready; 0 is the player's own supershot
+    /// </summary>
+    public event Action<int> EventOnSuperShotHasReached;
+    public event Action EventOnSuperShotDisabled;
 
     #endregion
 
@@ -53,6 +58,7 @@ public class PlayerShooting : MonoBehaviour
         InputManager.Instance.EventOnStartShooting += OnStartShooting;
         InputManager.Instance.EventOnEndShooting += OnEndShooting;
         InputManager.Instance.EventOnSuperShot += OnSuperShot;
+        RewardedVideoShower.Instance.EventOnExtraSupershotVideoWathced += OnGotSupershot;
     }
 
     private void Start()
@@ -74,6 +80,7 @@ public class PlayerShooting : MonoBehaviour
                 isSupershotActive = false;
                 head.Paint(startColor, headMaskIndex);
                 EventOnSupershot?.Invoke();
+                EventOnSuperShotDisabled?.Invoke();
             }
         }
     }
@@ -123,14 +130,21 @@ public class PlayerShooting : MonoBehaviour
             }
             else if (supershotProgress > 1)
             {
-                isSupershotActive = true;
                 supershotProgress = 1;
-                handleSupershot = false;
-                EventOnGotSupershot?.Invoke();
+                OnGotSupershot();
             }
 
             head.Paint(Color.Lerp(startColor, supershotColor, supershotProgress), headMaskIndex);
         }
+    }
+
+    private void OnGotSupershot()
+    {
+        isSupershotActive = true;
+        handleSupershot = false;
+        head.Paint(supershotColor, headMaskIndex);
+        EventOnGotSupershot?.Invoke();
+        EventOnSuperShotHasReached?.Invoke(0);
     }
 
     private void OnPlayerReseted()
@@ -139,5 +153,6 @@ public class PlayerShooting : MonoBehaviour
         isSupershotActive = false;
         handleSupershot = false;
         head.Paint(startColor, headMaskIndex);
+        EventOnSuperShotDisabled?.Invoke();
     }
 }

@@ -20,4 +20,12 @@ public static class QuaternionExtensions
         result.w = q.w * d;
         return result;
     }
+
+    /// <summary>
+    /// Случайный поворот вокруг оси Y
+    /// </summary>
+    public static Quaternion RandomYRotation()
+    {
+        return Quaternion.Euler(0f, Random.Range(0f, 360f), 0f);
+    }
 }

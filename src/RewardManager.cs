@@ -39,7 +39,7 @@ public class RewardManager : Singleton<RewardManager>
     /// Gets a prefab of a ruby.
     /// </summary>
     /// <returns>A ruby instance.</returns>
-    public Reward GetRuby()
+    public GameReward.Reward GetRuby()
     {
         if (rubyPool == null)
             rubyPool = new Pool<Ruby>(rubyPrefab, startPoolSize);

@@ -64,7 +64,7 @@ public static class Saver
                 cachedPath.TryGetValue(fileName, out path);
                 if (path == null)
                 {
-                        path = Application.persistentDataPath + fileName;
+                        path = Path.Combine(Application.persistentDataPath, fileName);
                         cachedPath.Add(fileName, path);
                 }
                 return path;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
 using UnityEngine.UI;
 

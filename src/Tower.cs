@@ -12,6 +12,11 @@ public class Tower : PoolableMonoBehaviour
 
     public int Count { get; private set; }
 
+    /// <summary>
+    /// The highest active piece.
+    /// </summary>
+    public TowerElement TopElement { get { return elements[Count - 1]; } }
+
     public int BulletsCapacity
     {
         get 
@@ -50,7 +55,7 @@ public class Tower : PoolableMonoBehaviour
     private int lastActive = 0;
     private Vector3 originPostion;
     private float moveDownTime = 0.0f;
-    private Reward reward;
+    private GameReward.Reward reward;
     private Color32 oddColor;
     private Color32 evenColor;
     private MeshPainter oddMesh;
@@ -88,14 +93,14 @@ public class Tower : PoolableMonoBehaviour
         isInitialized = true;
     }
 
-    public void Build(Vector3 position, int newCount, Reward reward)
+    public void Build(Vector3 position, int newCount, GameReward.Reward reward)
     {
         var current = debugGenerator != null ? debugGenerator : generators.GetRandom();
         currentGenerator = current;
         Build(position, current, newCount, reward);
     }
 
-    private void Build(Vector3 position, TowerGenerationBehaviour generator, int newCount, Reward reward)
+    private void Build(Vector3 position, TowerGenerationBehaviour generator, int newCount, GameReward.Reward reward)
     {
         transform.position = position;
         originPostion = position;
@@ -148,7 +153,7 @@ public class Tower : PoolableMonoBehaviour
         animator.StartAnimation();
     }
 
-    public void Rebuild(UnityEngine.Vector3 position, int newCount, Reward reward)
+    public void Rebuild(UnityEngine.Vector3 position, int newCount, GameReward.Reward reward)
     {
         Build(position, currentGenerator, newCount, reward);
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Script of the obstacle.
 /// </summary>
-public class Wall : PaintableVertexColor
+public abstract class Wall : MonoBehaviour
 {
     [Header("References")]
     [SerializeField] private ParticleSystem destroyParticles;
@@ -13,6 +13,10 @@ public class Wall : PaintableVertexColor
     public const int circleSegments = 32;
     public const float halfWallThickness = 0.017216f;
     private float circumference = float.NaN;
+
+    public abstract Mesh Mesh { get; }
+
+    public abstract Color Color { set; }
 
     public float Circumference
     {
