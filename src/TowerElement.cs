@@ -7,9 +7,6 @@ public class TowerElement : PoolableMonoBehaviour
 {
     [Header("References")]
     [SerializeField] private MeshFilter meshFilter;
-    /// <summary>
-    /// Общие для всех деталей частицы попадания
-    /// </summary>
     [SerializeField] private ParticleSystem hitParticles;
 
     [Header("Settings")]
@@ -55,7 +52,6 @@ public class TowerElement : PoolableMonoBehaviour
     {
         ParticleSystem.MainModule main = hitParticles.main;
         main.startColor = new ParticleSystem.MinMaxGradient(color);
-        hitParticles.transform.position = transform.position;
         hitParticles.Play();
     }
 }
