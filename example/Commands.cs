@@ -136,7 +136,7 @@ public class Commands
             string line = go.name;
             if (label != null) line += ": " + label.text;
             if (button != null) line = "[" + go.name + "] " + go.GetComponentInChildren<Text>().text + (button.interactable ? "" : " (not interactable)");
-            if (image != null && button == null) line += " " + Hex(image.color);
+            if (image != null && (button == null || go.GetComponent<ToggleButton>() != null)) line += " " + Hex(image.color);
             text.AppendLine("  " + line);
         }
         foreach (var entry in GUI.Drawn)
@@ -169,11 +169,22 @@ public class Commands
         text.AppendLine("  tower: " + pieces + " pieces left, reward " +
             (reward == null ? "none" : reward.GetType().Name + " (hardness " + reward.CurrentHardness + ")"));
         var rows = Obstacles.Instance.WallsRows;
-        text.AppendLine("  walls up: " + string.Join(", ", rows.Select(r => r.Active ? r.Walls.Count(w => w.gameObject.activeSelf).ToString() : "-")));
+        text.AppendLine("  walls up: " + string.Join(", ", rows.Select(r => r.Active ? string.Join(" ", r.Walls.Where(w => w.gameObject.activeSelf).Select(w => WallAngle(r, w))) : "-")));
         var camera = Camera.main;
         text.AppendLine(string.Format("  camera shakes: {0}, sky {1}, quality {2}, screen {3}x{4}",
             camera.GetComponent<Animator>().FiredTriggers.Count(t => t == CameraAnimator.shake),
             Hex(camera.backgroundColor), QualitySettings.GetQualityLevel(), UnityEngine.Screen.width, UnityEngine.Screen.height));
+    }
+
+    /// <summary>
+    /// Where a wall stands around the player, in degrees from straight ahead (clockwise).
+    /// </summary>
+    static string WallAngle(WallsLine row, Wall wall)
+    {
+        Vector3 ahead = Player.Instance.transform.forward;
+        Vector3 offset = wall.transform.position - row.transform.position;
+        float angle = (Mathf.Atan2(offset.x, offset.z) - Mathf.Atan2(ahead.x, ahead.z)) * Mathf.Rad2Deg;
+        return Mathf.RoundToInt(Mathf.Repeat(angle, 360f)) + "°";
     }
 
     static string Hex(Color color)
