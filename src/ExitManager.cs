@@ -5,7 +5,7 @@ public class ExitManager : MonoBehaviour
     [Header("Settings")]
     [SerializeField] float interval = 2f;
 
-    float lastExitTime;
+    float lastExitTime = float.NegativeInfinity;
 
     void Awake()
     {

@@ -33,7 +33,7 @@ public class InputManager : Singleton<InputManager>
         input.EventOnRestartGame += OnRestartGame;
         input.EventOnContinueGame += OnContinueGame;
 
-        Singleton<BulletsManager>.Instance.EventOnLastBulletDestroyed += () => CurrentState = GameState.FINAL_SCREEN;
+        Singleton<BulletsManager>.Instance.EventOnBulletHitWall += OnBulletHitWall;
         Singleton<FinalMenuController>.Instance.EventOnResumeGame += () => CurrentState = GameState.GAMEPLAY;
         Singleton<Level>.Instance.EventOnIslandCleared += OnIslandCleared;
         Singleton<Level>.Instance.EventOnEndIslandTransition += OnEndIslandTransition;
@@ -87,6 +87,15 @@ public class InputManager : Singleton<InputManager>
     {
         CurrentState = GameState.GAMEPLAY;
         EventOnContinueGame?.Invoke();
+    }
+
+    /// <summary>
+    /// Игра окончена: стрельба прекращается до экрана результата
+    /// </summary>
+    private void OnBulletHitWall()
+    {
+        CurrentState = GameState.FINAL_SCREEN;
+        EventOnEndShooting?.Invoke();
     }
 
     private void OnIslandCleared(int rubies)

@@ -10,9 +10,9 @@ public class TowerAnimatior : MonoBehaviour
     [SerializeField] private Tower tower;
 
     [Header("Settings")]
-    [SerializeField] private float delay = 0.3f;
-    [SerializeField] private float appearenceTime = 0.5f;
-    [SerializeField] private float rotationTime = 0.5f;
+    [SerializeField] private float delay = 0.2f;
+    [SerializeField] private float appearenceTime = 0.4f;
+    [SerializeField] private float rotationTime = 0.4f;
     [SerializeField] private float moveDownTime = 0.15f;
 
     /// <summary>
@@ -26,8 +26,14 @@ public class TowerAnimatior : MonoBehaviour
     private float delayEndTime;
     private float originY;
     private Quaternion originRotation;
-    private SmoothFinishInterpolator<float> heightInterpolator = new SmoothFinishInterpolator<float>(Mathf.Lerp);
+    /// <summary>
+    /// Башня стоит ниже места постройки на глубину появления и на высоту срезанных деталей
+    /// </summary>
+    private float appearenceDepth;
+    private float moveDownDepth;
+    private SmoothFinishInterpolator<float> appearenceInterpolator = new SmoothFinishInterpolator<float>(Mathf.Lerp);
     private SmoothFinishInterpolator<float> rotationInterpolator = new SmoothFinishInterpolator<float>(Mathf.Lerp);
+    private SmoothFinishInterpolator<float> moveDownInterpolator = new SmoothFinishInterpolator<float>(Mathf.Lerp);
 
     /// <summary>
     /// Ставит детали друг на друга и поднимает башню из-под земли
@@ -48,8 +54,11 @@ public class TowerAnimatior : MonoBehaviour
             }
         }
 
-        heightInterpolator.Reuse(originY - tower.Height, originY);
-        SetHeight(originY - tower.Height);
+        appearenceDepth = tower.Height;
+        moveDownDepth = 0;
+        appearenceInterpolator.Reuse(appearenceDepth, 0);
+        moveDownInterpolator.Reuse(0, 0, 1);
+        SetDepth();
 
         state = TowerAnimationState.DELAY;
         delayEndTime = Time.time + delay;
@@ -57,12 +66,11 @@ public class TowerAnimatior : MonoBehaviour
     }
 
     /// <summary>
-    /// Опускает башню на указанную высоту
+    /// Опускает башню на указанную высоту (от её нынешнего положения)
     /// </summary>
     public void MoveDown(float height)
     {
-        float y = transform.position.y;
-        heightInterpolator.Reuse(y, y - height);
+        moveDownInterpolator.Reuse(moveDownDepth, moveDownDepth + appearenceDepth + height);
     }
 
     private void Update()
@@ -74,9 +82,10 @@ public class TowerAnimatior : MonoBehaviour
                 case TowerAnimationState.DELAY:
                     if (Time.time >= delayEndTime)
                         state = TowerAnimationState.APPEARENCE;
-                    return;
+                    break;
                 case TowerAnimationState.APPEARENCE:
-                    if (heightInterpolator.IsInterpolated)
+                    appearenceDepth = appearenceInterpolator.Interpolate(Time.deltaTime / appearenceTime);
+                    if (appearenceInterpolator.IsInterpolated)
                     {
                         state = TowerAnimationState.ROTATION;
                         rotationInterpolator.Reuse(0, 360);
@@ -95,17 +104,16 @@ public class TowerAnimatior : MonoBehaviour
             }
         }
 
-        if (!heightInterpolator.IsInterpolated)
-        {
-            float time = state == TowerAnimationState.APPEARENCE && isBuilding ? appearenceTime : moveDownTime;
-            SetHeight(heightInterpolator.Interpolate(Time.deltaTime / time));
-        }
+        if (!moveDownInterpolator.IsInterpolated)
+            moveDownDepth = moveDownInterpolator.Interpolate(Time.deltaTime / moveDownTime);
+
+        SetDepth();
     }
 
-    private void SetHeight(float y)
+    private void SetDepth()
     {
         var position = transform.position;
-        position.y = y;
+        position.y = originY - appearenceDepth - moveDownDepth;
         transform.position = position;
     }
 }
