@@ -246,26 +246,7 @@ namespace UnityEngine
         {
             if (callbacks)
             {
-                Component[] all = behaviours.ToArray();
-                foreach (Component c in all)
-                {
-                    c.coreEnding = true;
-                }
-                foreach (Component c in all)
-                {
-                    if (c.coreLive)
-                    {
-                        c.coreLive = false;
-                        Call(c, "OnDisable");
-                    }
-                }
-                foreach (Component c in all)
-                {
-                    if (c.coreAwoken && !c.coreDestroyed)
-                    {
-                        Call(c, "OnDestroy");
-                    }
-                }
+                EndComponents(new List<Component>(behaviours));
             }
             foreach (GameObject go in objects)
             {

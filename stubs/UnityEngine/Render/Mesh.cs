@@ -45,32 +45,11 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         [SerializeField] private Mesh filterMesh;
-        private Mesh ownMesh;
 
         public Mesh sharedMesh
         {
             get { return filterMesh; }
             set { filterMesh = value; }
-        }
-
-        // Like Unity: the first read copies the shared mesh, and the copy is used from then on.
-        public Mesh mesh
-        {
-            get
-            {
-                if (filterMesh != null && !ReferenceEquals(filterMesh, ownMesh))
-                {
-                    ownMesh = Instantiate(filterMesh);
-                    ownMesh.name = filterMesh.name + " Instance";
-                    filterMesh = ownMesh;
-                }
-                return filterMesh;
-            }
-            set
-            {
-                filterMesh = value;
-                ownMesh = value;
-            }
         }
     }
 
@@ -78,7 +57,6 @@ namespace UnityEngine
     {
         [SerializeField] private Material rendererMaterial;
         [SerializeField] private bool rendererEnabled = true;
-        private Material ownMaterial;
         private MaterialPropertyBlock properties;
 
         public bool enabled
@@ -93,35 +71,10 @@ namespace UnityEngine
             set { rendererMaterial = value; }
         }
 
-        // Like Unity: the first read copies the shared material for this renderer alone.
-        public Material material
-        {
-            get
-            {
-                if (rendererMaterial != null && !ReferenceEquals(rendererMaterial, ownMaterial))
-                {
-                    ownMaterial = Instantiate(rendererMaterial);
-                    ownMaterial.name = rendererMaterial.name + " (Instance)";
-                    rendererMaterial = ownMaterial;
-                }
-                return rendererMaterial;
-            }
-            set
-            {
-                rendererMaterial = value;
-                ownMaterial = value;
-            }
-        }
-
         // The block's values are copied, so one block can be reused for many renderers.
         public void SetPropertyBlock(MaterialPropertyBlock properties)
         {
             this.properties = properties == null ? null : properties.Copy();
-        }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            dest.CopyFrom(properties);
         }
     }
 
