@@ -175,7 +175,7 @@ public class BulletsManager : Singleton<BulletsManager>
             if (CheckBulletCollision(bullet, i == activeBullets.Count - 1))
             {
                 pool.Put(bullet);
-                activeBullets.RemoveAt(i);
+                activeBullets.RemoveAt(i--);
             }
             else
             {

@@ -32,9 +32,9 @@ public class LeaderboardController : Singleton<LeaderboardController>
             leader.id = MaxLevelLeaderboardID;
             leader.LoadScores((result) =>
             {
-                highestScore = new SafeInt((int)leader.localUserScore.value);
-                // The score is stored whatever the result, but the event fires only when loading
-                // succeeded.
+                highestScore = new SafeInt(leader.localUserScore != null ? (int)leader.localUserScore.value : 0);
+                // The score is stored whatever the result (0 when there is none), but the event fires
+                // only when loading succeeded.
                 if (result) EventOnHighestLevelInitialized?.Invoke(highestScore.Value);
             });
         }

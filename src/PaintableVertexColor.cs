@@ -31,6 +31,7 @@ public class PaintableVertexColor : Paintable
     protected override void Initialize()
     {
         meshFilter = GetComponent<MeshFilter>();
+        Mesh = Instantiate(Mesh);
         colors = new Color32[Mesh.vertexCount];
 
         isInitialized = true;

@@ -19,6 +19,8 @@ public class PlayerFollowers : MonoBehaviour
     public void OnReset()
     {
         isFollowingPlayer = false;
+        if (followerPoses == null)
+            return;
 
         for (int i = 0; i < followers.Length; i++)
         {

@@ -12,7 +12,7 @@ public class SimpleBulletAnimationManager : Singleton<SimpleBulletAnimationManag
     public void PlayDestroy(Bullet bullet, Action onDestroyed)
     {
         this.isDestroyPlaying = true;
-        this.onDestroyed = onDestroyed;
+        this.onDestroyed += onDestroyed;
         destroyParticle.transform.position = bullet.transform.position;
         destroyParticle.transform.rotation = bullet.transform.rotation;
         destroyParticle.Play();

@@ -36,4 +36,12 @@ public class SupershotBullet : Bullet
         base.Shot(position, direction, speed);
         trail.Clear();
     }
+
+    /// <summary>
+    /// Суперпуля уничтожена, когда её выключают
+    /// </summary>
+    private void OnDisable()
+    {
+        EventOnBulletDestroyed?.Invoke(this);
+    }
 }

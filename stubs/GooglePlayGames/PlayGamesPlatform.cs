@@ -68,9 +68,9 @@ namespace GooglePlayGames
             }
         }
 
-        private long LocalBest(string board)
+        private Score LocalBest(string board)
         {
-            return ReadBests().TryGetValue((board, user.userName), out long best) ? best : 0;
+            return ReadBests().TryGetValue((board, user.userName), out long best) ? new Score(best) : null;
         }
 
         private static string FilePath => Path.Combine(Application.persistentDataPath, FileName);
@@ -128,9 +128,9 @@ namespace GooglePlayGames
             }
 
             public string id { get; set; }
-            public IScore localUserScore { get; private set; } = new Score(0);
+            public IScore localUserScore { get; private set; }
 
-            // Loads the signed-in player's best for this board (0 when none); false when not signed in.
+            // Loads the signed-in player's best for this board (null when none); false when not signed in.
             public void LoadScores(Action<bool> callback)
             {
                 Host.Post(() =>
@@ -138,7 +138,7 @@ namespace GooglePlayGames
                     bool ok = platform.user.authenticated;
                     if (ok)
                     {
-                        localUserScore = new Score(platform.LocalBest(id));
+                        localUserScore = platform.LocalBest(id);
                     }
                     callback?.Invoke(ok);
                 });
