@@ -145,9 +145,8 @@ public class Game : Singleton<Game>
                 currentLevel = new SafeInt(0);
                 if (desiredLevel != -1)
                 {
-                    int segmentsCount = desiredLevel;
-                    currentLevel.Value = segmentsCount;
-                    MaxLevel = segmentsCount;
+                    currentLevel.Value = desiredLevel;
+                    MaxLevel = desiredLevel;
                 }
                 else
                 {
