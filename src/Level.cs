@@ -120,7 +120,7 @@ public class Level : Singleton<Level>
     {
         currentReward.EventOnOpened -= OnRewardOpened;
 
-        EventOnIslandCleared?.Invoke(currentReward.Rewardd);
+        EventOnIslandCleared?.Invoke(currentReward.Amount);
         Obstacles.Instance.Disable();
 
         if (currentIsland == Islands.Count - 1)

@@ -18,7 +18,7 @@ public abstract class Reward : MonoBehaviour, IPoolable
     {
         gameObject.SetActive(true);
 
-        Rewardd = currentHanrdness = CalculateHardness();
+        Amount = currentHanrdness = CalculateHardness();
     }
 
     public void OnPut()
@@ -73,5 +73,5 @@ public abstract class Reward : MonoBehaviour, IPoolable
     /// <summary>
     /// Reward of the current instance.
     /// </summary>
-    public int Rewardd { get; private set; }
+    public int Amount { get; private set; }
 }

@@ -60,7 +60,7 @@ public class JobTests
     {
         using var s = new Session();
         var level = Level.Instance;
-        int rubies = level.Islands[0].Reward.Rewardd;
+        int rubies = level.Islands[0].Reward.Amount;
         while (Session.Tower.BulletsCapacity > 1)
         {
             s.Shoot();
@@ -277,7 +277,7 @@ public class JobTests
     {
         using var s = new Session();
         Assert.Contains("Rubies: 0", s.Screen);
-        int rubies = Level.Instance.Islands[0].Reward.Rewardd;
+        int rubies = Level.Instance.Islands[0].Reward.Amount;
         s.ClearIsland();
         Assert.Contains("Rubies: " + rubies, s.Screen);
 

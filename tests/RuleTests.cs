@@ -28,7 +28,7 @@ public class RuleTests
         Assert.Equal(0, Session.Pieces);
         Assert.Equal(hardness - 4, ruby.CurrentHardness);
         Assert.Equal(0, tower.BulletsCapacity);
-        Assert.Contains("Rubies: " + ruby.Rewardd, s.Screen);
+        Assert.Contains("Rubies: " + ruby.Amount, s.Screen);
         Assert.Equal(GameState.TRANSITION, Session.State);
     }
 
@@ -106,7 +106,7 @@ public class RuleTests
         Assert.Contains("Player at (0.00, 0.00, 0.00)", s.Screen);
         Assert.Equal(count, Session.Pieces);
         Assert.Equal(1, s.Count("IslandToggle(Clone) #FFFFFFFF"));
-        Assert.All(level.Islands, i => Assert.True(i.Reward.gameObject.activeSelf && i.Reward.CurrentHardness == i.Reward.Rewardd));
+        Assert.All(level.Islands, i => Assert.True(i.Reward.gameObject.activeSelf && i.Reward.CurrentHardness == i.Reward.Amount));
         Assert.Same(Session.Tower.transform, level.Islands[0].Reward.transform.parent);
         Assert.IsType<SnowChest>(level.Islands[2].Reward);
         s.Run("wait 1.5");

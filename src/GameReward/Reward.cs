@@ -18,7 +18,7 @@ namespace GameReward
                 private int currentHanrdness;
 
                 public int CurrentHardness => currentHanrdness;
-                public int Rewardd { get; private set; }
+                public int Amount { get; private set; }
 
                 public abstract event Action EventOnOpened;
 
@@ -54,9 +54,9 @@ namespace GameReward
                 public virtual void OnGet()
                 {
                         gameObject.SetActive(true);
-                        // Rewardd keeps the rolled starting hardness, because currentHanrdness is
+                        // Amount keeps the rolled starting hardness, because currentHanrdness is
                         // used up by shots.
-                        Rewardd = currentHanrdness = CalculateHardness();
+                        Amount = currentHanrdness = CalculateHardness();
                 }
 
                 public void OnPut()
