@@ -95,9 +95,8 @@ public class Tower : PoolableMonoBehaviour
 
     public void Build(Vector3 position, int newCount, GameReward.Reward reward)
     {
-        var current = debugGenerator != null ? debugGenerator : generators.GetRandom();
-        currentGenerator = current;
-        Build(position, current, newCount, reward);
+        currentGenerator = debugGenerator != null ? debugGenerator : generators.GetRandom();
+        Build(position, currentGenerator, newCount, reward);
     }
 
     private void Build(Vector3 position, TowerGenerationBehaviour generator, int newCount, GameReward.Reward reward)
@@ -170,8 +169,7 @@ public class Tower : PoolableMonoBehaviour
         {
             var t = elements[elementIndex].transform;
             
-            UnityEngine.Vector3 position = t.position;
-            animator.MoveDown(position.y - originPostion.y + t.localScale.y);
+            animator.MoveDown(t.position.y - originPostion.y + t.localScale.y);
             // Reaching the top piece means the tower is gone.
             if (elementIndex + 1 == Count && EventOnTowerDestroyed != null)
             {
@@ -186,9 +184,9 @@ public class Tower : PoolableMonoBehaviour
         // Hits beyond the top spill into the reward. Example: Count 10, lastActive 8, 5 cuts
         // destroy pieces 8 and 9, and the reward takes 8 + 5 - 10 = 3.
         int newActive = elementsCutCount + lastActive;
-        bool check = newActive > Count;
+        bool spillsIntoReward = newActive > Count;
 
-        if (check)
+        if (spillsIntoReward)
         {
             newActive = Count;
         }
@@ -203,7 +201,7 @@ public class Tower : PoolableMonoBehaviour
             MoveDownElements(newActive - 1);
         }
 
-        if (check)
+        if (spillsIntoReward)
         {
             // Reads the old lastActive, so this must run before lastActive is updated.
             reward.OnShot(elementsCutCount + lastActive - Count);
