@@ -11,9 +11,7 @@ public static class Vector3Extensions
     /// <returns></returns>
     public static Vector3 Slerp(Vector3 from, Vector3 to, float percent)
     {
-        Vector3 vector3;
-
-        vector3 = new Vector3();
+        Vector3 vector3 = new Vector3();
         for (int i = 0; i < 3; i++)
         {
             vector3[i] = Mathf.SmoothStep(from[i], to[i], percent);
