@@ -8,12 +8,12 @@ public static class QuaternionExtensions
     public static Quaternion Normalize(this Quaternion q)
     {
         Quaternion result;
-        float num = 0.0f;
-        num += q.x * q.x;
-        num += q.y * q.y;
-        num += q.z * q.z;
-        num += q.w * q.w;
-        float d = 1.0f / Mathf.Sqrt(num);
+        float sqrMagnitude = 0.0f;
+        sqrMagnitude += q.x * q.x;
+        sqrMagnitude += q.y * q.y;
+        sqrMagnitude += q.z * q.z;
+        sqrMagnitude += q.w * q.w;
+        float d = 1.0f / Mathf.Sqrt(sqrMagnitude);
         result.x = q.x * d;
         result.y = q.y * d;
         result.z = q.z * d;

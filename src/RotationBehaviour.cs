@@ -55,8 +55,8 @@ public class RotationBehaviour : TowerGenerationBehaviour
         }
     }
 
-    float Interpolation(int random, float percent)
+    float Interpolation(int startType, float percent)
     {
-        return random == 0 ?  Mathf.Lerp(0f, 1f, percent) : percent;
+        return startType == 0 ?  Mathf.Lerp(0f, 1f, percent) : percent;
     }
 }

@@ -19,7 +19,7 @@ public static class TransformExtensions
     /// <returns>Индекс найденного элемента</returns>
     public static int GetRandomByParameter<T>(this T[] array, Func<T, bool> predicate)
     {
-        int m = -1;
+        int found = -1;
         for (int i = 0; i < array.Length; i++)
         {
             if (predicate(array[i]) && UnityEngine.Random.value < 0.5f)
@@ -28,12 +28,12 @@ public static class TransformExtensions
             }
             else if (predicate(array[i]))
             {
-                if (m == -1 || UnityEngine.Random.value < 0.5f)
+                if (found == -1 || UnityEngine.Random.value < 0.5f)
                 {
-                    m = i;
+                    found = i;
                 }
             }
         }
-        return m;
+        return found;
     }
 }

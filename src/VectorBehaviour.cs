@@ -36,22 +36,21 @@ public abstract class VectorBehaviour : TowerGenerationBehaviour
         var startType = Random.Range(0, 2);
 
         // The mode is read once so that every element of one tower shares it.
-        var FuncPower = FuncMode;
+        var funcMode = FuncMode;
 
         for (int i = 0; i < elements.Count; i++)
         {
             var currentElement = elements[i].transform;
-            Vector3 newVector = Vector3.zero;
 
             switch (startType)
             {
                 case 0:
                 default:
                     // SmoothStep eases both ends of each sweep, while case 1 moves linearly.
-                    SetNewVector(currentElement, Vector3.Lerp(from, to, Mathf.SmoothStep(0f, 1f, FuncPower(alpha, 1f))), originalElementSize);
+                    SetNewVector(currentElement, Vector3.Lerp(from, to, Mathf.SmoothStep(0f, 1f, funcMode(alpha, 1f))), originalElementSize);
                     break;
                 case 1:
-                    SetNewVector(currentElement, Vector3.Lerp(from, to, FuncPower(alpha, 1f)), originalElementSize);
+                    SetNewVector(currentElement, Vector3.Lerp(from, to, funcMode(alpha, 1f)), originalElementSize);
                     break;
             }
 
