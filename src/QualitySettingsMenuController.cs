@@ -20,10 +20,10 @@ public class QualitySettingsMenuController : Singleton<QualitySettingsMenuContro
             {
                 if (activeToggle != -1)
                 {
-                    toggles[activeToggle].InOn = false;
+                    toggles[activeToggle].IsOn = false;
                 }
                 // value must be a valid index into toggles.
-                toggles[value].InOn = true;
+                toggles[value].IsOn = true;
                 activeToggle = value;
             }
         }

@@ -19,7 +19,7 @@ public class ToggleButton : MonoBehaviour
     /// Setting true applies the on colours, and setting false restores the colours captured on
     /// first use.
     /// </summary>
-    public bool InOn
+    public bool IsOn
     {
         set
         {
