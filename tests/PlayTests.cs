@@ -6,10 +6,10 @@ using AdinCubeSDK;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class PlayTests
 {
     [Fact]
-    public void Job01_StartBuildsTheLevelAndShowsTheMenu()
+    public void StartBuildsTheLevelAndShowsTheMenu()
     {
         using var s = new Session();
         var level = Level.Instance;
@@ -33,7 +33,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_TouchShootsAtTheFireRateAndCutsTheBottomPieces()
+    public void TouchShootsAtTheFireRateAndCutsTheBottomPieces()
     {
         using var s = new Session();
         int count = Session.Tower.Count;
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_ClearingAnIslandCarriesThePlayerToTheNextTower()
+    public void ClearingAnIslandCarriesThePlayerToTheNextTower()
     {
         using var s = new Session();
         var level = Level.Instance;
@@ -83,7 +83,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_CompletedLevelIsSavedAndContinueBuildsTheNext()
+    public void CompletedLevelIsSavedAndContinueBuildsTheNext()
     {
         using var s = new Session();
         s.ClearLevel();
@@ -104,7 +104,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_HitWithoutRubiesAndVideoEndsInTryAgainAndRestart()
+    public void HitWithoutRubiesAndVideoEndsInTryAgainAndRestart()
     {
         using var s = new Session();
         s.Shoot();
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_SecondChanceByVideoGoesOnAtTheSameIslandAndNoEndsTheGame()
+    public void SecondChanceByVideoGoesOnAtTheSameIslandAndNoEndsTheGame()
     {
         using var s = new Session();
         s.Shoot();
@@ -156,7 +156,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_HeldTouchReadiesASupershotThatBreaksWallsAndCutsFive()
+    public void HeldTouchReadiesASupershotThatBreaksWallsAndCutsFive()
     {
         using var s = new Session(seed: 5);
         s.Hold(1.1f);
@@ -177,7 +177,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_SupershotButtonOffersAVideoThatGivesASupershotWhenWatched()
+    public void SupershotButtonOffersAVideoThatGivesASupershotWhenWatched()
     {
         using var s = new Session();
         s.Shoot();
@@ -197,7 +197,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_MenuShowsOnItsButtonHidesOnShootingAndHidesNoAdsWhenDisabled()
+    public void MenuShowsOnItsButtonHidesOnShootingAndHidesNoAdsWhenDisabled()
     {
         using var s = new Session();
         Assert.Contains("[settings] Settings", s.Screen);
@@ -214,7 +214,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_QualityButtonLightsItsToggleAndAppliesThePreset()
+    public void QualityButtonLightsItsToggleAndAppliesThePreset()
     {
         using var s = new Session();
         s.Run("press settings", "wait 1");
@@ -258,7 +258,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_EachLevelTakesAThemeAndKeyUAppliesTheChosenOne()
+    public void EachLevelTakesAThemeAndKeyUAppliesTheChosenOne()
     {
         using var s = new Session();
         AssertTheme(ColorThemeManager.Instance.CurrentTheme);
@@ -273,7 +273,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_RubiesOfClearedIslandsAreCountedAndKept()
+    public void RubiesOfClearedIslandsAreCountedAndKept()
     {
         using var s = new Session();
         Assert.Contains("Rubies: 0", s.Screen);
@@ -286,7 +286,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_GemBonusCountsDownThenClaimAddsFiftyAndSavesTheNextTime()
+    public void GemBonusCountsDownThenClaimAddsFiftyAndSavesTheNextTime()
     {
         using var s = new Session();
         Assert.Contains("[claim] Claim 50", s.Screen);
@@ -312,7 +312,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_LeaderboardReportsNewLevelsShowsTheBoardAndRaisesTheMaxLevel()
+    public void LeaderboardReportsNewLevelsShowsTheBoardAndRaisesTheMaxLevel()
     {
         using var s = new Session();
         s.ClearLevel();
@@ -330,7 +330,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_RateAndLinkOpenTheMarketAddress()
+    public void RateAndLinkOpenTheMarketAddress()
     {
         using var s = new Session();
         string output = Session.Output(() => s.Run("press rate", "press link"));
@@ -339,7 +339,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_EscapeShowsThePromptAndASecondEscapeQuits()
+    public void EscapeShowsThePromptAndASecondEscapeQuits()
     {
         using (var s = new Session())
         {
@@ -360,7 +360,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_ComingConnectionIsAnnouncedAndFetchesAVideo()
+    public void ComingConnectionIsAnnouncedAndFetchesAVideo()
     {
         using var s = new Session();
         s.Shoot();
@@ -377,7 +377,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_KeyMCarriesTheCarrierThroughTheControlPointToItsEnd()
+    public void KeyMCarriesTheCarrierThroughTheControlPointToItsEnd()
     {
         using var s = new Session("CarrierTest");
         Assert.Contains("Carrier at (0.00, 0.00, 0.00)", s.Screen);
@@ -394,7 +394,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_AdDemoMenuOpensTheInterstitialBannerAndRewardedScenes()
+    public void AdDemoMenuOpensTheInterstitialBannerAndRewardedScenes()
     {
         using var s = new Session("AdinCubeExample");
         Assert.Contains("gui label: Select your ad type", s.Screen);
